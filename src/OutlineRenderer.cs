@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class OutlineRenderer : MonoBehaviour
+{
+	public Material material;
+
+	private void Start()
+	{
+		GameObject gameObject = new GameObject("Outline");
+		// Identity local transform makes the child follow this object exactly.
+		gameObject.transform.parent = base.transform;
+		gameObject.transform.localPosition = Vector3.zero;
+		gameObject.transform.localScale = Vector3.one;
+		gameObject.transform.localRotation = Quaternion.identity;
+	}
+}

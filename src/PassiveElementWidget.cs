@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class PassiveElementWidget : MonoBehaviour
+{
+	public TopOpt3DModel model;
+
+	private PassiveElement3D pe;
+
+	public void SetPassiveElement3D(PassiveElement3D pe)
+	{
+		// The old element is removed first, so the model holds at most one element from this
+		// widget.
+		if (this.pe != null)
+		{
+			model.RemovePassiveElement(this.pe);
+		}
+		this.pe = pe;
+		if (this.pe != null)
+		{
+			model.AddPassiveElement(this.pe);
+			PositionUpdated(this.pe.position);
+		}
+	}
+
+	private void PositionUpdated(Vec3i position)
+	{
+		base.transform.position = new Vector3((float)position.x + 0.5f, (float)position.y + 0.5f, (float)position.z + 0.5f);
+	}
+
+	private void OnDestroy()
+	{
+		if (pe != null)
+		{
+			model.RemovePassiveElement(pe);
+		}
+	}
+}

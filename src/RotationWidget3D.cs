@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members. All behaviour comes from AbstractWidget.
+/// </summary>
+public class RotationWidget3D : AbstractWidget
+{
+}
