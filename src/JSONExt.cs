@@ -85,6 +85,15 @@ public static class JSONExt
 		return v;
 	}
 
+	public static ArrayList ToJSON (this Vec3i v)
+	{
+		ArrayList list = new ArrayList();
+		for (int i=0; i<3; i++) {
+			list.Add((double)v[i]);
+		}
+		return list;
+	}
+
 	public static Vec3i Vec3iJSON(object o)
 	{
 		ArrayList list = (ArrayList)o;

@@ -12,5 +12,7 @@ public class OutlineRenderer : MonoBehaviour
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localScale = Vector3.one;
 		gameObject.transform.localRotation = Quaternion.identity;
+		gameObject.AddComponent<MeshFilter>().sharedMesh = GetComponent<MeshFilter>().sharedMesh;
+		gameObject.AddComponent<MeshRenderer>().material = material;
 	}
 }

@@ -61,7 +61,7 @@ public class PainterCanvas : MonoBehaviour
 
 		point = UVToPixel(uv);
 
-		return uv.x >= -allowedOffset && uv.x < width + allowedOffset && uv.y >= -allowedOffset && uv.y < height + allowedOffset;
+		return point.x >= -allowedOffset && point.x < width + allowedOffset && point.y >= -allowedOffset && point.y < height + allowedOffset;
 	}
 
 	/// <summary>
@@ -183,6 +183,14 @@ public class PainterCanvas : MonoBehaviour
 	public bool LinePainterSetPixel(Vec2i point, PassiveElementType element)
 	{
 		return UpdatePixelColor(point, element, texture);
+	}
+
+	/// <summary>
+	/// The thin/thick tool's setter: it may turn passive void into material.
+	/// </summary>
+	public bool ThinThickSetPixel(Vec2i point, PassiveElementType element)
+	{
+		return UpdatePixelColor(point, element, texture, true);
 	}
 
 	public bool DrawLine(Vec2i point0, Vec2i point1, int width, PassiveElementType elementType)

@@ -25,7 +25,7 @@ public static class PlaneExt {
 	}
 
 	public static bool ProjectToPlane(this Plane plane, Vector3 planeCenter, Vector3 tangent, Vector3 pointOnPlane, out Vector2 point) {
-		Vector3 relativePoint = planeCenter - pointOnPlane;
+		Vector3 relativePoint = pointOnPlane - planeCenter;
 		point = Vector2.zero;
 		// These checks run only in debug builds; release builds project without them.
 		if(Debug.isDebugBuild) {
@@ -51,9 +51,7 @@ public static class PlaneExt {
 		if(relativePoint == Vector3.zero) {
 			return true;
 		}
-		// After normalising, the result is a unit direction, not a distance. relativePoint points
-		// from the point toward the centre, so a point 3 units along the tangent gives (-1,0).
-		relativePoint.Normalize();
+		// The result is a distance along each axis, so a point 3 units along the tangent gives (3,0).
 		Vector3 p2n = Vector3.Cross(plane.normal, tangent).normalized;
 		point.x = Vector3.Dot(relativePoint, tangent);
 		point.y = Vector3.Dot(relativePoint, p2n);

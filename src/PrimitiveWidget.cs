@@ -337,10 +337,10 @@ public class PrimitiveWidget : MonoBehaviour
 			// The total load is shared evenly, so loadScale 1 over 4 loads gives 0.25 each.
 			Vector3 loadScaled = clampedLoadDirection * (loadScale / loads.Count);
 			
-			List<Vec3i> points = new List<Vec3i>();
+			List<Vec3i> loadPoints = new List<Vec3i>();
 			foreach (Load3DWidget load in loads) {
 				load.GetLoad3D().Load = loadScaled;
-				points.Add(load.GetPosition());
+				loadPoints.Add(load.GetPosition());
 			}
 			
 			// Supporting elements are rebuilt because the load direction may have changed.
@@ -351,7 +351,7 @@ public class PrimitiveWidget : MonoBehaviour
 				passiveElements.Clear();
 				
 				List<Vec3i> requiredSupportElements 
-					= SupportLoadAlgorithm.FindSupportingElements(points, loadDirection, 
+					= SupportLoadAlgorithm.FindSupportingElements(loadPoints, loadDirection, 
 				                                                     app.GetModel().ModelResolution);
 				foreach (Vec3i elem in requiredSupportElements) {
 					PassiveElementWidget passiveElem = app.CreatePassiveElementWidget(elem, PassiveElementType3D.OverrideMaterial);
@@ -474,5 +474,28 @@ public class PrimitiveWidget : MonoBehaviour
 		// Cast to double for the JSON encoder.
 		h["loadScale"] = (double)LoadScale;
 		return h;
+	}
+	
+	/// <summary>
+	/// Reads back what ToJSON wrote: transform, mesh for arbitrary meshes, type, load direction,
+	/// fixed flags and load scale.
+	/// </summary>
+	public void FromJSON(Hashtable h)
+	{
+		transform.position = h.TryGetVec3("position", transform.position);
+		transform.rotation = JSONExt.QuaternionJSON(h.TryGet("rotation", transform.rotation.ToJSON()));
+		transform.localScale = h.TryGetVec3("scale", transform.localScale);
+		if ((GeometryType)h.TryGetInt("geometryType", (int)geometryType) == GeometryType.Other) {
+			Mesh mesh = new Mesh();
+			mesh.vertices = JSONExt.Vector3ArrayJSON(h["vertices"]);
+			mesh.normals = JSONExt.Vector3ArrayJSON(h["normals"]);
+			mesh.uv = JSONExt.Vector2ArrayJSON(h["uv"]);
+			mesh.SetIndices(JSONExt.IntArrayJSON(h["indices"]), MeshTopology.Triangles, 0);
+			SetMesh(mesh);
+		}
+		PrimitiveType = (PrimitiveWidgetType)h.TryGetInt("primitiveType", (int)primitiveType);
+		LoadDirection = h.TryGetVec3("loadDirection", LoadDirection);
+		Fixed = h.TryGetVec3i("fixed", Fixed);
+		LoadScale = h.TryGetFloat("loadScale", LoadScale);
 	}
 }

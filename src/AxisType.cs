@@ -1,0 +1,6 @@
+public enum AxisType
+{
+	X,
+	Y,
+	Z
+}

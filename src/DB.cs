@@ -1,0 +1,4 @@
+public static class DB
+{
+	public static string SERVER = "localhost";
+}

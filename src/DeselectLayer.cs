@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeselectLayer : MonoBehaviour
+{
+	public void ManuelEnable(bool enable)
+	{
+		gameObject.SetActive(enable);
+	}
+}

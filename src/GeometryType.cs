@@ -1,0 +1,6 @@
+public enum GeometryType
+{
+	Cube,
+	Sphere,
+	Other
+}

@@ -1,0 +1,6 @@
+public enum PassiveElementType3D
+{
+	Void,
+	Material,
+	OverrideMaterial
+}

@@ -1,0 +1,8 @@
+public enum PrimitiveWidgetType
+{
+	Void,
+	Load,
+	Support,
+	PassiveElemMat,
+	PassiveElemVoid
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TopologyOptimizationGameResult
+{
+	public Color[] stressColor;
+
+	/// <summary>
+	/// Seconds the optimization took.
+	/// </summary>
+	public float time;
+}
