@@ -15,7 +15,9 @@ public class AdvancedRaycaster : MonoBehaviour
 		Matrix4x4 toWorld = transform.localToWorldMatrix;
 		Vector3[] vertices = mesh.vertices;
 		int[] indices = mesh.GetIndices(0);
-		Vector3 dir = outsidePoint - point;
+		// The far end is nudged off the grid's diagonals, so that the segment does not run through
+		// an edge shared by two triangles and count twice.
+		Vector3 dir = outsidePoint + new Vector3(0.0123f, 0.0371f, 0.0517f) - point;
 		int crossings = 0;
 		for (int i = 0; i + 2 < indices.Length; i += 3) {
 			Vector3 a = toWorld.MultiplyPoint(vertices[indices[i]]);

@@ -27,6 +27,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Every component of the type on an active object.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return Player.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
+		}
+
 		public static void Destroy(Object o)
 		{
 			if (o && !Player.toDestroy.Contains(o)) Player.toDestroy.Add(o);
