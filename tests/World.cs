@@ -15,6 +15,7 @@ static class World
 		// Preferences go to a folder of this run's own.
 		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "topopt-tests-" + Environment.ProcessId));
 		Scenes.Register();
+		Player.Register("Empty", () => { });
 	}
 
 	public static T Find<T>() where T : UnityEngine.Object

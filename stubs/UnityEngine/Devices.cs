@@ -193,7 +193,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, string> values;
 
-		static string FilePath { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TopOpt", "prefs.json"); } }
+		static string FilePath { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "TopOpt", "prefs.json"); } }
 
 		static Dictionary<string, string> Values {
 			get {
