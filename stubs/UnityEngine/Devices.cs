@@ -67,7 +67,7 @@ namespace UnityEngine
 		public static int NameToLayer(string name) { return name == "" ? -1 : Array.IndexOf(names, name); }
 	}
 
-	public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+	public enum MeshTopology { Triangles = 0, Lines = 3 }
 
 	public class Mesh : Object
 	{
@@ -101,7 +101,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material own;
-		public bool enabled = true;
 		public Material material { get { return own ?? (own = new Material()); } set { own = value; } }
 	}
 
@@ -117,9 +116,9 @@ namespace UnityEngine
 		public Texture2D GetTexture(string name) { Texture2D t; textures.TryGetValue(name, out t); return t; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3 }
+	public enum FilterMode { Point }
+	public enum TextureWrapMode { Clamp = 1 }
 
 	public class Texture2D : Object
 	{

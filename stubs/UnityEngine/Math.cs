@@ -11,8 +11,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -41,7 +39,6 @@ namespace UnityEngine
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
 		public float magnitude { get { return N.Length(); } }
 		public float sqrMagnitude { get { return N.LengthSquared(); } }
@@ -52,7 +49,6 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(Num.Vector3.Cross(a.N, b.N)); }
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Num.Vector3.Min(a.N, b.N)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Num.Vector3.Max(a.N, b.N)); }
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -109,9 +105,7 @@ namespace UnityEngine
 		public static Color blue { get { return new Color(0, 0, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
 		public static Color cyan { get { return new Color(0, 1, 1); } }
-		public static Color magenta { get { return new Color(1, 0, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 

@@ -92,7 +92,7 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum PrimitiveType { Sphere = 0, Cube = 3 }
 
 	public sealed class GameObject : Object
 	{
@@ -154,7 +154,7 @@ namespace UnityEngine
 			Mesh mesh = new Mesh();
 			if (type == PrimitiveType.Sphere) {
 				// Six poles of a sphere of radius 0.5, joined in eight triangles.
-				mesh.vertices = new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back }.Select(v => v * 0.5f).ToArray();
+				mesh.vertices = new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, -Vector3.forward }.Select(v => v * 0.5f).ToArray();
 				mesh.triangles = new[] { 0, 2, 4, 4, 2, 1, 1, 2, 5, 5, 2, 0, 0, 4, 3, 4, 1, 3, 1, 5, 3, 5, 0, 3 };
 				go.AddComponent<SphereCollider>();
 			} else {
@@ -180,7 +180,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public void SendMessage(string method) { go.SendMessage(method); }
 	}
 
 	public class Behaviour : Component
