@@ -55,11 +55,9 @@ public static class Scenes
 		filePanel.button.onClick.Add(new EventDelegate(filePanel, "OnSubmit"));
 		Label("Label", filePanel.button.gameObject, "");
 		filePanel.selectedFile = Input("FileInput", filePanelObject);
-		GameObject fileView = new GameObject("FileView");
-		fileView.transform.parent = filePanelObject.transform;
+		GameObject fileView = Child("FileView", filePanelObject);
 		filePanel.fileView = fileView.AddComponent<UIScrollView>();
-		filePanel.fileList = new GameObject("FileList").AddComponent<UIGrid>();
-		filePanel.fileList.transform.parent = fileView.transform;
+		filePanel.fileList = Child("FileList", fileView).AddComponent<UIGrid>();
 		GameObject entry = new GameObject("FileEntry");
 		entry.AddComponent<UILabel>();
 		entry.AddComponent<UIButton>();

@@ -13,8 +13,9 @@ public class AddLoadPaint : MonoBehaviour
 
 	void OnEnable()
 	{
-		Panel.SetLoadScale(loadScale);
-		Panel.Show();
+		LoadPropertyPanel panel = Panel;
+		panel.SetLoadScale(loadScale);
+		panel.Show();
 	}
 
 	void OnDisable()

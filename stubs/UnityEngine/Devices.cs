@@ -41,7 +41,7 @@ namespace UnityEngine
 			foreach (GameObject go in Player.objects.Where(o => o.activeInHierarchy && (layerMask & 1 << o.layer) != 0)) {
 				BoxCollider box = go.GetComponent<BoxCollider>();
 				if (box == null) continue;
-				Matrix4x4 toLocal = go.transform.localToWorldMatrix.inverse;
+				Matrix4x4 toWorld = go.transform.localToWorldMatrix, toLocal = toWorld.inverse;
 				Vector3 o = toLocal.MultiplyPoint(origin) - box.center, d = toLocal.MultiplyVector(direction);
 				float near = 0, far = float.MaxValue;
 				for (int i = 0; i < 3 && near <= far; i++) {
@@ -54,7 +54,7 @@ namespace UnityEngine
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
-				float dist = (go.transform.localToWorldMatrix.MultiplyVector(d * near)).magnitude;
+				float dist = toWorld.MultiplyVector(d * near).magnitude;
 				if (near <= far && dist <= hitInfo.distance) hitInfo = new RaycastHit { distance = dist, collider = box };
 			}
 			return hitInfo.collider != null;
