@@ -9,7 +9,7 @@ public class PInvokeFileDialog : MonoBehaviour
 	public string NativeLoadDialog(string fileExt)
 	{
 		Structs.OpenFileNameA openFileName = default(Structs.OpenFileNameA);
-		string text = "                                                                                                                                                           ";
+		string text = new string(' ', 256);
 		// The struct size must be set before the call, or the dialog rejects the struct.
 		openFileName.lStructSize = (uint)Marshal.SizeOf(openFileName);
 		openFileName.hwndOwner = Process.GetCurrentProcess().MainWindowHandle;
@@ -36,7 +36,7 @@ public class PInvokeFileDialog : MonoBehaviour
 	public string NativeSaveDialog(string fileExt)
 	{
 		Structs.OpenFileNameA openFileName = default(Structs.OpenFileNameA);
-		string text = "                                                                                                                                                           ";
+		string text = new string(' ', 256);
 		openFileName.lStructSize = (uint)Marshal.SizeOf(openFileName);
 		openFileName.hwndOwner = Process.GetCurrentProcess().MainWindowHandle;
 		openFileName.lpstrFile = text;

@@ -90,6 +90,9 @@ public class PainterCanvas : MonoBehaviour
 		this.textureWidth = Mathf.NextPowerOfTwo(width);
 		this.textureHeight = Mathf.NextPowerOfTwo(height);
 
+		// The textures of an earlier size are freed before they are replaced.
+		Destroy(texture);
+		Destroy(textureStress);
 		texture = new Texture2D(textureWidth, textureHeight, TextureFormat.Alpha8, false);
 
 		texture.name = "Overlay texture";

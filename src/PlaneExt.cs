@@ -60,6 +60,6 @@ public static class PlaneExt {
 	}
 
 	public static Vector3 GetPosition(this Plane plane) {
-		return plane.normal * plane.distance;
+		return -plane.normal * plane.distance;
 	}
 }

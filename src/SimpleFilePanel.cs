@@ -19,6 +19,7 @@ public class SimpleFilePanel : MonoBehaviour
 	
 	bool loadState;
 	string fileToDelete;
+	Color titleColor;
 	TopOpt3DApplication app;
 	
 	
@@ -29,6 +30,7 @@ public class SimpleFilePanel : MonoBehaviour
 		app = (TopOpt3DApplication) GameObject.FindObjectOfType(typeof(TopOpt3DApplication));
 		
 		selectedFileLabel = selectedFile.GetComponent<UILabel>();
+		titleColor = title.color;
 		
 		selected = null;
 		
@@ -186,12 +188,13 @@ public class SimpleFilePanel : MonoBehaviour
 	/// <summary>
 	/// The prompt stays for up to 5 s and ends early once the delete is confirmed. The result then
 	/// shows for 5 s more. Disarming at the end only happens if this name is still armed, so a
-	/// newer arm is kept.
+	/// newer arm is kept. The title then returns to the dialog's own, even when an earlier prompt
+	/// still shows.
 	/// </summary>
 	public IEnumerator ShowConfirmDelete(string fileToDeleteName)
 	{
-		string oldLabel = title.text;
-		Color oldColor = title.color;
+		string oldLabel = loadState ? "Load file" : "Save file";
+		Color oldColor = titleColor;
 		title.text = "Press delete again to confirm";
 		title.color = Color.red;
 		float sum = 0;

@@ -32,6 +32,10 @@ public class PanelTests
 		Assert.DoesNotContain("FileEntry", summary);
 		Assert.DoesNotContain("f1", new SimpleFile().List());
 		Assert.Equal("", new SimpleFile().LoadFile("f1"));
+
+		// A prompt for one entry, then for another, still ends on the dialog's title.
+		World.Run("click Save", "type FileInput f2", "click Submit", "click Save", "type FileInput f3", "click Submit");
+		Assert.Contains("label Title: Load file", World.Run("click Open", "click f2/Delete", "click f3/Delete", "frames 700"));
 	}
 
 	[Fact]
@@ -109,5 +113,10 @@ public class PanelTests
 		Assert.Equal("", answer(missing, dialog.NativeLoadDialog));
 		Assert.Equal(missing, answer(missing, dialog.NativeSaveDialog));
 		Assert.Equal("", answer("/no/such/folder/a.topopt3d", dialog.NativeSaveDialog));
+		string longPath = Path.Combine(Path.GetDirectoryName(existing), new string('a', 200) + ".topopt3d");
+		File.WriteAllText(longPath, "");
+		Assert.Equal(longPath, answer(longPath, dialog.NativeLoadDialog));
+		Assert.Equal(longPath, answer(longPath, dialog.NativeSaveDialog));
+		File.Delete(longPath);
 	}
 }

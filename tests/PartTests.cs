@@ -47,6 +47,7 @@ public class PartTests
 		Assert.Equal(Vector3.forward, axis.getWorldAxis());
 		Assert.Equal(Vector3.forward, axis.getWorldAxisRotated());
 
+		Assert.Equal(new Vector3(0, 2, 0), new Plane(Vector3.up, new Vector3(1, 2, 3)).GetPosition());
 		Plane plane = new Plane(Vector3.up, Vector3.zero);
 		Vector2 point;
 		Assert.True(plane.ProjectToPlane(Vector3.zero, Vector3.right, new Ray(new Vector3(3, 5, 0), Vector3.down), out point));

@@ -50,6 +50,9 @@ namespace System.PInvoke.Windows
 			if ((ofn.Flags & Enums.FileDialogOption.OFN_FILEMUSTEXIST) != 0 && !File.Exists(path)) return false;
 			string dir = Path.GetDirectoryName(Path.GetFullPath(path));
 			if ((ofn.Flags & Enums.FileDialogOption.OFN_PATHMUSTEXIST) != 0 && !Directory.Exists(dir)) return false;
+			// The path and its end mark are written into the caller's buffer, the string passed in.
+			if (path.Length >= ofn.nMaxFile) return false;
+			if (path.Length >= ofn.lpstrFile.Length + 1) throw new AccessViolationException("The path overruns the file buffer.");
 			ofn.lpstrFile = path;
 			return true;
 		}

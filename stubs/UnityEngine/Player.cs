@@ -111,7 +111,7 @@ namespace UnityEngine
 				}
 				objects.Remove(go);
 				go.transform.parentTransform?.children.Remove(go.transform);
-			} else {
+			} else if (o is Component) {
 				Component c = (Component)o;
 				c.gameObject.components.Remove(c);
 				Call(c, "OnDestroy");
