@@ -52,7 +52,7 @@ namespace System.PInvoke.Windows
 			if ((ofn.Flags & Enums.FileDialogOption.OFN_PATHMUSTEXIST) != 0 && !Directory.Exists(dir)) return false;
 			// The path and its end mark are written into the caller's buffer, the string passed in.
 			if (path.Length >= ofn.nMaxFile) return false;
-			if (path.Length >= ofn.lpstrFile.Length + 1) throw new AccessViolationException("The path overruns the file buffer.");
+			if (path.Length > ofn.lpstrFile.Length) throw new AccessViolationException("The path overruns the file buffer.");
 			ofn.lpstrFile = path;
 			return true;
 		}
