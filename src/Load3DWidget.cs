@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Load3DWidget : MonoBehaviour
@@ -13,13 +12,13 @@ public class Load3DWidget : MonoBehaviour
 		if (this.load != null)
 		{
 			this.model.RemoveLoad(this.load);
-			this.load.OnUpdate -= (Action<Load3D>)LoadUpdated;
+			this.load.OnUpdate -= LoadUpdated;
 		}
 		this.load = load;
 		if (this.load != null)
 		{
 			this.model.AddLoad(load);
-			this.load.OnUpdate += (Action<Load3D>)LoadUpdated;
+			this.load.OnUpdate += LoadUpdated;
 			// Called once now so the widget is placed before any update fires.
 			this.LoadUpdated(load);
 		}
@@ -33,7 +32,7 @@ public class Load3DWidget : MonoBehaviour
 	private void LoadUpdated(Load3D load)
 	{
 		// Centres the widget in its voxel: cell (2,0,5) maps to (2.5,0.5,5.5).
-		base.transform.position = new Vector3((float)load.Position.x + 0.5f, (float)load.Position.y + 0.5f, (float)load.Position.z + 0.5f);
+		transform.position = new Vector3(load.Position.x + 0.5f, load.Position.y + 0.5f, load.Position.z + 0.5f);
 	}
 
 	public Vec3i GetPosition()
@@ -43,7 +42,7 @@ public class Load3DWidget : MonoBehaviour
 
 	private void OnDrawGizmosSelected()
 	{
-		Debug.DrawLine(base.transform.position, base.transform.position + this.load.Load.normalized * 50f);
+		Debug.DrawLine(transform.position, transform.position + this.load.Load.normalized * 50f);
 	}
 
 	private void OnDestroy()

@@ -6,17 +6,16 @@ public class LoadFileOnStartupIOS : MonoBehaviour
 {
 	private string[] GetCommandLineArgs()
 	{
-		return global::System.Environment.GetCommandLineArgs();
+		return System.Environment.GetCommandLineArgs();
 	}
 
 	private IEnumerator Start()
 	{
 		// Waiting one frame lets other objects run their Awake and first Start before the lookup.
-		yield return (object)null;
+		yield return null;
 		TopOpt3DApplication app = (TopOpt3DApplication)Object.FindObjectOfType(typeof(TopOpt3DApplication));
 		string[] arguments = GetCommandLineArgs();
-		string[] array = arguments;
-		foreach (string arg in array)
+		foreach (string arg in arguments)
 		{
 			// Extension match ignores case, and every matching existing file is loaded in argument
 			// order.

@@ -22,14 +22,14 @@ public class LoadPropertyPanel : MonoBehaviour
 	public void Show()
 	{
 		// Show and Hide switch the deselect layer together with the panel.
-		deselectLayer.ManuelEnable(enable: true);
-		loadScalePanel.gameObject.SetActive(value: true);
+		deselectLayer.ManuelEnable(true);
+		loadScalePanel.gameObject.SetActive(true);
 	}
 
 	public void Hide()
 	{
-		deselectLayer.ManuelEnable(enable: false);
-		loadScalePanel.gameObject.SetActive(value: false);
+		deselectLayer.ManuelEnable(false);
+		loadScalePanel.gameObject.SetActive(false);
 	}
 
 	public void OnScaleLoadLess()

@@ -25,7 +25,7 @@ public class MoveToolAxis : MonoBehaviour
 	public Vector3 getWorldAxisRotated()
 	{
 		// Depends only on this object's rotation, not on axis.
-		return base.transform.rotation * Vector3.left;
+		return transform.rotation * Vector3.left;
 	}
 
 	public Vector3 getWorldTangentAxis()

@@ -8,7 +8,7 @@ public class OutlineRenderer : MonoBehaviour
 	{
 		GameObject gameObject = new GameObject("Outline");
 		// Identity local transform makes the child follow this object exactly.
-		gameObject.transform.parent = base.transform;
+		gameObject.transform.parent = transform;
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localScale = Vector3.one;
 		gameObject.transform.localRotation = Quaternion.identity;

@@ -24,7 +24,7 @@ public class PassiveElementWidget : MonoBehaviour
 
 	private void PositionUpdated(Vec3i position)
 	{
-		base.transform.position = new Vector3((float)position.x + 0.5f, (float)position.y + 0.5f, (float)position.z + 0.5f);
+		transform.position = new Vector3(position.x + 0.5f, position.y + 0.5f, position.z + 0.5f);
 	}
 
 	private void OnDestroy()

@@ -22,7 +22,7 @@ public class PlatformIntegration : MonoBehaviour
 	{
 		if (error != null)
 		{
-			GUI.Label(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), error);
+			GUI.Label(new Rect(0f, 0f, Screen.width, Screen.height), error);
 		}
 	}
 
