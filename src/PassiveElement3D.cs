@@ -12,51 +12,46 @@ public class PassiveElement3D
 	/// </summary>
 	public static short[] GetData(List<PassiveElement3D> elems)
 	{
-		List<Vec3i> list = new List<Vec3i>();
-		List<Vec3i> list2 = new List<Vec3i>();
-		List<Vec3i> list3 = new List<Vec3i>();
-		List<List<Vec3i>> list4 = new List<List<Vec3i>>();
-		list4.Add(list);
-		list4.Add(list2);
-		list4.Add(list3);
-		List<PassiveElement3D>.Enumerator enumerator = elems.GetEnumerator();
-		while (enumerator.MoveNext())
+		List<Vec3i> voids = new List<Vec3i>();
+		List<Vec3i> materials = new List<Vec3i>();
+		List<Vec3i> overrideMaterials = new List<Vec3i>();
+		List<List<Vec3i>> groups = new List<List<Vec3i>>();
+		groups.Add(voids);
+		groups.Add(materials);
+		groups.Add(overrideMaterials);
+		foreach (PassiveElement3D elem in elems)
 		{
-			PassiveElement3D current = enumerator.Current;
 			// Any other material value is dropped and not counted.
-			switch (current.material)
+			switch (elem.material)
 			{
 			case PassiveElementType3D.Void:
-				list.Add(current.position);
+				voids.Add(elem.position);
 				break;
 			case PassiveElementType3D.Material:
-				list2.Add(current.position);
+				materials.Add(elem.position);
 				break;
 			case PassiveElementType3D.OverrideMaterial:
-				list3.Add(current.position);
+				overrideMaterials.Add(elem.position);
 				break;
 			}
 		}
 		// Counts and coordinates are cast to short, so values above 32767 wrap around.
-		short[] array = new short[3 + (list.Count + list2.Count + list3.Count) * 3];
-		array[0] = (short)list.Count;
-		array[1] = (short)list2.Count;
-		array[2] = (short)list3.Count;
-		int num = 3;
-		List<List<Vec3i>>.Enumerator enumerator2 = list4.GetEnumerator();
-		while (enumerator2.MoveNext())
+		short[] data = new short[3 + (voids.Count + materials.Count + overrideMaterials.Count) * 3];
+		data[0] = (short)voids.Count;
+		data[1] = (short)materials.Count;
+		data[2] = (short)overrideMaterials.Count;
+		int index = 3;
+		foreach (List<Vec3i> group in groups)
 		{
-			List<Vec3i>.Enumerator enumerator3 = enumerator2.Current.GetEnumerator();
-			while (enumerator3.MoveNext())
+			foreach (Vec3i position in group)
 			{
-				Vec3i current2 = enumerator3.Current;
 				for (int i = 0; i < 3; i++)
 				{
-					array[num] = (short)current2[i];
-					num++;
+					data[index] = (short)position[i];
+					index++;
 				}
 			}
 		}
-		return array;
+		return data;
 	}
 }
