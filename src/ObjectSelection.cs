@@ -13,47 +13,26 @@ public class ObjectSelection : MonoBehaviour
 
 	public void UpdateMesh()
 	{
-		MeshFilter component = GetComponent<MeshFilter>();
-		Mesh mesh = component.sharedMesh;
+		MeshFilter meshFilter = GetComponent<MeshFilter>();
+		Mesh mesh = meshFilter.sharedMesh;
 		// The mesh is created on first use and reused afterwards.
 		if (mesh == null)
 		{
 			mesh = new Mesh();
 			mesh.name = "SelectionMesh";
 			mesh.MarkDynamic();
-			component.mesh = mesh;
+			meshFilter.mesh = mesh;
 		}
-		PrimitiveWidget component2 = base.transform.parent.GetComponent<PrimitiveWidget>();
-		Vector3[] boundingBoxVertices = component2.GetBoundingBoxVertices();
+		PrimitiveWidget primitiveWidget = transform.parent.GetComponent<PrimitiveWidget>();
+		Vector3[] boundingBoxVertices = primitiveWidget.GetBoundingBoxVertices();
 		mesh.vertices = boundingBoxVertices;
-		// Twelve box edges as index pairs: 0-3 loop, 4-7 loop, then 0-4 to 3-7; eight vertices in
-		// that order are assumed.
-		int[] indices = new int[24]
+		// Twelve box edges as index pairs: the 0-3 loop, then 0-4 to 3-7, then the 4-7 loop; eight
+		// vertices in that order are assumed.
+		int[] indices =
 		{
-			0,
-			1,
-			1,
-			2,
-			2,
-			3,
-			3,
-			0,
-			0,
-			4,
-			1,
-			5,
-			2,
-			6,
-			3,
-			7,
-			4,
-			5,
-			5,
-			6,
-			6,
-			7,
-			7,
-			4
+			0, 1, 1, 2, 2, 3, 3, 0,
+			0, 4, 1, 5, 2, 6, 3, 7,
+			4, 5, 5, 6, 6, 7, 7, 4
 		};
 		mesh.SetIndices(indices, MeshTopology.Lines, 0);
 	}

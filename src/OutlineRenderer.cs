@@ -6,13 +6,13 @@ public class OutlineRenderer : MonoBehaviour
 
 	private void Start()
 	{
-		GameObject gameObject = new GameObject("Outline");
+		GameObject outline = new GameObject("Outline");
 		// Identity local transform makes the child follow this object exactly.
-		gameObject.transform.parent = transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.AddComponent<MeshFilter>().sharedMesh = GetComponent<MeshFilter>().sharedMesh;
-		gameObject.AddComponent<MeshRenderer>().material = material;
+		outline.transform.parent = transform;
+		outline.transform.localPosition = Vector3.zero;
+		outline.transform.localScale = Vector3.one;
+		outline.transform.localRotation = Quaternion.identity;
+		outline.AddComponent<MeshFilter>().sharedMesh = GetComponent<MeshFilter>().sharedMesh;
+		outline.AddComponent<MeshRenderer>().material = material;
 	}
 }
