@@ -48,13 +48,12 @@ public class ModelUpdate3D
 	/// </summary>
 	public bool Valid()
 	{
-		return (this.validLoadAndSupports && resolution.x > 0 && loads.Length > 0) ? (supports.Length > 0) : false;
+		return validLoadAndSupports && resolution.x > 0 && loads.Length > 0 && supports.Length > 0;
 	}
 
 	public override string ToString()
 	{
-		// The arrays print as their type name, not their contents; loadSize and supportSize are
-		// written as literal 6.
-		return string.Format("[ModelUpdate3D: resolution={0}, loads={1}, supports={2}, volumeConstraint={3}, loadSize={4}, supportSize={5}, visType={6}, visualizeTreshold={7}, symmetry={8}, rmin={9}]", resolution, loads, supports, volumeConstraint, 6, 6, visType, visualizeTreshold, symmetry, rmin);
+		// The arrays print as their type name, not their contents.
+		return string.Format("[ModelUpdate3D: resolution={0}, loads={1}, supports={2}, volumeConstraint={3}, loadSize={4}, supportSize={5}, visType={6}, visualizeTreshold={7}, symmetry={8}, rmin={9}]", resolution, loads, supports, volumeConstraint, loadSize, supportSize, visType, visualizeTreshold, symmetry, rmin);
 	}
 }
