@@ -80,8 +80,7 @@ public static class HashtableExt
 		}
 		if (hashtable.ContainsKey(key)) {
 			// A present key with a non-double value throws instead of returning notFound.
-			double ret = (double)hashtable[key];
-			return ret;
+			return (double)hashtable[key];
 		}
 		return notFound;
 	}
@@ -92,8 +91,7 @@ public static class HashtableExt
 			return notFound;
 		}
 		if (hashtable.ContainsKey(key)) {
-			string ret = (string)hashtable[key];
-			return ret;
+			return (string)hashtable[key];
 		}
 		return notFound;
 	}
@@ -104,8 +102,7 @@ public static class HashtableExt
 			return notFound;
 		}
 		if (hashtable.ContainsKey(key)) {
-			bool ret = (bool)hashtable[key];
-			return ret;
+			return (bool)hashtable[key];
 		}
 		return notFound;
 	}

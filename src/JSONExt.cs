@@ -77,8 +77,7 @@ public static class JSONExt
 	public static Vector3 Vector3JSON(object o)
 	{
         ArrayList list = (ArrayList)o;
-		Vector3 v;
-		v = new Vector3();
+		Vector3 v = new Vector3();
 		for (int i=0; i<3; i++) {
 			v[i] = (float)(double)list[i];
 		}
@@ -97,8 +96,7 @@ public static class JSONExt
 	public static Vec3i Vec3iJSON(object o)
 	{
 		ArrayList list = (ArrayList)o;
-		Vec3i v;
-		v = new Vec3i();
+		Vec3i v = new Vec3i();
 		for (int i=0; i<3; i++) {
 			// Rounds halves to even, so 2.5 gives 2.
 			v[i] = Mathf.RoundToInt((float)(double)list[i]);
@@ -131,8 +129,7 @@ public static class JSONExt
     public static Quaternion QuaternionJSON(object o)
     {
 		ArrayList list = (ArrayList)o;
-		Quaternion v;
-		v = new Quaternion();
+		Quaternion v = new Quaternion();
 		v.x = (float)(double)list[0];
         v.y = (float)(double)list[1];
         v.z = (float)(double)list[2];

@@ -9,12 +9,11 @@ public class PInvokeFileDialog : MonoBehaviour
 	public string NativeLoadDialog(string fileExt)
 	{
 		Structs.OpenFileNameA openFileName = default(Structs.OpenFileNameA);
-		string text = new string(' ', 256);
 		// The struct size must be set before the call, or the dialog rejects the struct.
 		openFileName.lStructSize = (uint)Marshal.SizeOf(openFileName);
 		openFileName.hwndOwner = Process.GetCurrentProcess().MainWindowHandle;
 		// The dialog writes the chosen path into this same field on success.
-		openFileName.lpstrFile = text;
+		openFileName.lpstrFile = new string(' ', 256);
 		// Filter entries are NUL-separated name and pattern pairs; "topopt3d" gives "All", "*.*",
 		// "topopt3d", "*.topopt3d".
 		openFileName.lpstrFilter = "All\0*.*\0" + fileExt + "\0*." + fileExt + "\0";
@@ -36,10 +35,9 @@ public class PInvokeFileDialog : MonoBehaviour
 	public string NativeSaveDialog(string fileExt)
 	{
 		Structs.OpenFileNameA openFileName = default(Structs.OpenFileNameA);
-		string text = new string(' ', 256);
 		openFileName.lStructSize = (uint)Marshal.SizeOf(openFileName);
 		openFileName.hwndOwner = Process.GetCurrentProcess().MainWindowHandle;
-		openFileName.lpstrFile = text;
+		openFileName.lpstrFile = new string(' ', 256);
 		openFileName.lpstrFilter = "All\0*.*\0" + fileExt + "\0*." + fileExt + "\0";
 		openFileName.nMaxFile = 256u;
 		openFileName.nFilterIndex = 2u;
