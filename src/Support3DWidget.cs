@@ -48,7 +48,6 @@ public class Support3DWidget : MonoBehaviour
     {
         // Keeps the model from holding a support that has no widget.
         if (support != null) {
-            support.OnUpdate -= SupportUpdated;
             model.RemoveSupport(support);
         }
     }
